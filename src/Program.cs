@@ -22,9 +22,9 @@ namespace PELDARIA
       try
       {
         name    = args[0];
-        start   = int.Parse(args[1]);
-        end     = int.Parse(args[2]);
-        divider = int.Parse(args[3]);
+        start   = int.TryParse(args[1], out var startArg) ? startArg : start;
+        end     = int.TryParse(args[2], out var endArg) ? endArg : end;
+        divider = int.TryParse(args[3], out var dividerArg) ? dividerArg : divider;
       }
       catch (Exception) { }
       if (name == "")

@@ -27,5 +27,8 @@ check "batches 1-2 and 3-3 are done" \
 check "each batch is spoken to a wave file" 'is_wave $wav12 && is_wave $wav33'
 check "two chapters speak longer than one" '[ $(stat -c %s $wav12) -gt $(stat -c %s $wav33) ]'
 
+out=$(printf x | script -qec "$tmp/bin/PELDARIA example x 3 3" /dev/null)
+check "an unparsable start keeps end and step" '[[ $out == *"DONE chuong-1-3"* ]]'
+
 echo "$passed passed, $failed failed"
 [ "$failed" -eq 0 ]
