@@ -65,8 +65,7 @@ namespace PELDARIA
         }
         stopwatch.Stop();
 
-        var ellapsed = stopwatch.ElapsedMilliseconds;
-        Console.WriteLine("Run with " + ellapsed + " .. ms");
+        Console.WriteLine("Run with " + stopwatch.ElapsedMilliseconds + " .. ms");
         Console.WriteLine("Press any key to exit...");
         Console.ReadKey();
       }
