@@ -36,9 +36,8 @@ namespace PELDARIA
         var pathOutput = string.Format("../data/{0}", name);
         var headTxt    = File.ReadAllText(pathOutput + "/start.txt");
         var tailTxt    = File.ReadAllText(pathOutput + "/end.txt");
-        for (var i = start; i <= end; i += divider)
+        for (var s = start; s <= end; s += divider)
         {
-          var s    = i;
           // The last batch is clipped to end: start 1, end 25, step 10 gives 1-10, 11-20, 21-25.
           var e    = s + divider - 1 < end ? s + divider - 1 : end;
           var text = headTxt;
